@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class KeyboardLetterInput : MonoBehaviour, ILetterInput
+{
+    public void StartedShowingLetters(char letter)
+    {
+    }
+
+    public void LetterMatched(char letter, char nextLetter)
+    {
+    }
+
+    public void SentenceMatched()
+    {
+    }
+
+    /// <summary>
+    /// This is true only on the frame the key named by the letter goes down.
+    /// </summary>
+    public bool TypedKey(char keyToType)
+    {
+        bool result = Input.GetKeyDown(keyToType.ToString());
+        return result;
+    }
+}
