@@ -68,10 +68,14 @@ public class GameEndScene : MonoBehaviour {
         levelTrans.StopAllCoroutines();
         levelTrans.timeToWaitBeforeFadeOut = 0f;
         levelTrans.NextLevel();
+        // Started after NextLevel has counted this scene's time, so the new game starts at zero.
+        JalmeTro.GameSingleton.Instance.startPlaytime();
     }
 
     void SentenceCompleted()
     {
+        // The game is done: its play time is recorded.
+        JalmeTro.GameSingleton.Instance.saveTimeRecord();
         StartCoroutine(FadeInKnightAndCredits());
     }
 

@@ -140,8 +140,9 @@ public class GestureTool : MonoBehaviour {
         }
         
         if (gesture == null) {
-            // Named letter plus running count, e.g. "A3" when two gestures already exist.
-            string gestureName = _currentLetter.ToString()+(_input.CurrentGestures.Count+1).ToString();
+            // Named as GestureLetterInput looks them up: the letter alone for the first, then the
+            // letter plus running count, e.g. "A3" when two gestures already exist.
+            string gestureName = _currentLetter.ToString()+(_input.CurrentGestures.Count == 0 ? string.Empty : (_input.CurrentGestures.Count+1).ToString());
             
             // The name and current strokes are joined with ':' into the single string AddGesture
             // takes.

@@ -5,6 +5,8 @@ public class SplashScreen : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () 
 	{
+	    // The menu's GAME button comes here, so a new game's play time starts.
+	    JalmeTro.GameSingleton.Instance.startPlaytime();
 	    iTween.CameraFadeAdd();
 	    iTween.CameraFadeFrom( 1.0f, 4.0f );
 	    // A 4 s fade in, after which the logo holds for 3 s.

@@ -156,6 +156,10 @@ public class WordKeys : MonoBehaviour
         else
         {
             inputMethod = FindObjectOfType<GestureLetterInput>();
+            if (inputMethod == null)
+            {
+                inputMethod = FindObjectOfType<PointCloudLetterInput>();
+            }
         }        
 
         textMesh = GetComponent<TextMesh>();

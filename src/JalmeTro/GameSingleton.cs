@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 namespace JalmeTro {
     // Game data
@@ -11,6 +12,8 @@ namespace JalmeTro {
 
         public string lastLevel = null;
         public string gesturesDownloaded = null;
+
+        private List<Highscore> times = new List<Highscore>();
         
         /// <summary>
         /// Created once by the static initializer; the private constructor keeps it the only
@@ -50,10 +53,14 @@ namespace JalmeTro {
             if (DEBUG_TESTING) { Player.scoreTime = float.MaxValue; }
             
             Player.endTime = DateTime.Now;
+            times.Add(new Highscore { name = Player.name, scoreTime = Player.scoreTime, startTime = Player.startTime, endTime = Player.endTime });
         }
         
+        /// <summary>
+        /// The records saved so far, oldest first.
+        /// </summary>
         public Highscore[] getTimes() {
-            return null;
+            return times.ToArray();
         }
         
         public class Highscore {
