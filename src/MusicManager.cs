@@ -53,6 +53,8 @@ public class MusicManager : MonoBehaviour {
 	
 	public IEnumerator FadeOut ()
 	{
+		// A fade-in still running would pull the volume back up against this fade.
+		StopAllCoroutines();
 		// Stops at 0.1 and snaps to silence.
 		while (musicPlayer.audio.volume > 0.1f)
 		{
