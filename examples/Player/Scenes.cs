@@ -109,7 +109,7 @@ public static class Scenes
         Text("orshareon", buttons, 0, -2, "or share on");
         Button(buttons, "FBButton", -5, -3, "Facebook").AddComponent<ShareFacebook>();
         ShareTwitter twitter = Button(buttons, "TwitterButton", 0, -3, "Twitter").AddComponent<ShareTwitter>();
-        twitter.shareText = "I am a brave knight & I finished the game";
+        twitter.shareText = "I finished the game & saw the credits";
         Button(buttons, "PlayAgainButton", 5, -3, "Play again").AddComponent<PlayAgain>();
         Button(buttons, "UpsightButton", 0, -5, "More games").AddComponent<MoreGamesButton>();
     }

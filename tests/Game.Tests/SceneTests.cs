@@ -56,7 +56,7 @@ public class SceneTests
         string log = Play.Run("22-End --keyboard", Play.TypeTest, "wait 5", "stroke 237,219", "wait 10.2", "stroke 237,219", "stroke 512,219");
 
         Assert.Single(log.Split('\n'), l => l.Contains("OpenURL https://www.facebook.com/sharer/sharer.php?u=www.studio.example%2Fiamabraveknight"));
-        Assert.Contains("OpenURL http://twitter.com/intent/tweet?text=I+am+a+brave+knight+%26+I+finished+the+game&url=www.studio.example%2Fiamabraveknight&related=&lang=en", log);
+        Assert.Contains("OpenURL http://twitter.com/intent/tweet?text=I+finished+the+game+%26+saw+the+credits&url=www.studio.example%2Fiamabraveknight&related=&lang=en", log);
     }
 
     [Fact]
