@@ -43,12 +43,12 @@ public class GREGesture
     /// </summary>
     public bool Match(List<List<Vector2>> strokes)
     {
-        PointCloud drawing = ToPointCloud(strokes);
-        if (strokes.Count != Strokes.Count || drawing == null)
+        if (strokes.Count != Strokes.Count)
         {
             return false;
         }
-        return _clouds.Exists(cloud => cloud != null && cloud.greedyMatch(drawing) < MatchDistance);
+        PointCloud drawing = ToPointCloud(strokes);
+        return drawing != null && _clouds.Exists(cloud => cloud != null && cloud.greedyMatch(drawing) < MatchDistance);
     }
 
     public bool AddVariation(List<List<Vector2>> strokes, ref string message)
