@@ -94,9 +94,10 @@ public class GREngine
         _gestures.Clear();
         foreach (string line in library.Split('\n'))
         {
-            if (line.Trim().Length > 0)
+            string gestureLine = line.Trim();
+            if (gestureLine.Length > 0)
             {
-                AddGesture(line.Trim());
+                AddGesture(gestureLine);
             }
         }
     }
