@@ -75,7 +75,7 @@ public static class Player
         for (int i = 0; i < count && !Engine.quit; i++) Engine.Frame();
     }
 
-    /// <summary>The level, the active objects' texts and alphas, where to click, and what the GUI drew.</summary>
+    /// <summary>The level, the active objects' texts and alphas, where to click, what plays, and what the GUI drew.</summary>
     private static void Show(TextWriter output)
     {
         output.WriteLine("level " + Application.loadedLevelName);
@@ -85,7 +85,9 @@ public static class Player
             TextMesh text = go.GetComponent<TextMesh>();
             Renderer renderer = go.renderer;
             BoxCollider2D box = go.GetComponent<BoxCollider2D>();
-            if (text == null && renderer == null && box == null) continue;
+            AudioSource audio = go.GetComponent<AudioSource>();
+            bool playing = audio != null && audio.isPlaying;
+            if (text == null && renderer == null && box == null && !playing) continue;
             string line = "  " + PathOf(go.transform);
             if (text != null) line += " \"" + text.text + "\"";
             if (renderer != null)
@@ -100,6 +102,7 @@ public static class Player
                 Vector3 p = go.transform.position - camera.transform.position;
                 line += string.Format(CultureInfo.InvariantCulture, " click at {0:0},{1:0}", Screen.width / 2f + p.x * pixelsPerUnit, Screen.height / 2f + p.y * pixelsPerUnit);
             }
+            if (playing) line += " plays " + audio.clip.name + " volume " + audio.volume.ToString("0.00", CultureInfo.InvariantCulture);
             output.WriteLine(line);
         }
         foreach (string drawn in Engine.gui) output.WriteLine("  gui " + drawn);

@@ -19,14 +19,15 @@ public static class Scenes
             MusicPlayer();
             Make("Splash").AddComponent<SplashScreen>();
         };
-        Engine.scenes["1-Title"] = () => Level("21-ImABraveKnight", null);
-        Engine.scenes["21-ImABraveKnight"] = () => Level("22-End", template =>
+        Engine.scenes["1-Title"] = () => Level("21-ImABraveKnight", "theme", null);
+        Engine.scenes["21-ImABraveKnight"] = () => Level("22-End", "theme", template =>
         {
+            template.wordkeys.gameObject.AddComponent<FadeOutMusicOnEnd>();
             KnightScene knight = Make("Knight").AddComponent<KnightScene>();
             knight.gameObject.AddComponent<AudioSource>();
             knight.thunder = new AudioClip { name = "thunder" };
         });
-        Engine.scenes["22-End"] = () => Level("1-Title", EndScene);
+        Engine.scenes["22-End"] = () => Level("1-Title", "credits", EndScene);
         Engine.scenes["0-GameOver"] = () =>
         {
             LevelTransition transition = Camera("1-Title");
@@ -45,10 +46,10 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A word level with GameTemplate's defaults; extras are made before the camera, whose
-    /// LevelTransition hides WordKeys at its start.
+    /// A word level with GameTemplate's defaults and its music track; extras are made before the
+    /// camera, whose LevelTransition hides WordKeys at its start.
     /// </summary>
-    private static void Level(string nextLevel, Action<GameTemplate> extras)
+    private static void Level(string nextLevel, string music, Action<GameTemplate> extras)
     {
         GameObject key = Make("Key");
         Text("Text", key.transform, 0, 0, string.Empty);
@@ -60,14 +61,13 @@ public static class Scenes
         template.wordkeys = Text("WordKeys", null, -4, 3, string.Empty).AddComponent<WordKeys>();
         template.wordkeys.keyMatchClip = new AudioClip { name = "keymatch" };
         template.wordkeys.sentenceCompletedClip = new AudioClip { name = "sentence" };
-        template.wordkeys.gameObject.AddComponent<FadeOutMusicOnEnd>();
 
         GameObject timer = Make("GameTimer", null, 7, 5);
         Text("Text", timer.transform, 0, 0, string.Empty);
         Make("BG", timer.transform).AddComponent<SpriteRenderer>();
         timer.AddComponent<GameTimer>();
         if (UnityEngine.Object.FindObjectOfType<MusicPlayer>() == null) MusicPlayer();
-        Make("Music").AddComponent<MusicManager>().music = new AudioClip { name = "theme" };
+        Make("Music").AddComponent<MusicManager>().music = new AudioClip { name = music };
 
         if (!GameSingleton.Instance.KEYBOARD_INPUT && pointCloud)
         {

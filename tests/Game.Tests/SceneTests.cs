@@ -69,16 +69,21 @@ public class SceneTests
     }
 
     [Fact]
-    public void TheMusicFadesInKeepsItsTrackAndFadesOutWithTheSentence()
+    public void TheThemeCarriesOnToTheKnightFadesOutThereAndTheCreditsHaveTheirOwnTrack()
     {
-        Play.Run("1-Title --keyboard", "wait 3");
-        float fadingIn = MusicPlayer.Instance.audio.volume;
-        string log = Play.Run("1-Title --keyboard", Play.TypeTest, "wait 11");
+        string log = Play.Run("1-Title --keyboard", "wait 3", "show", Play.TypeTest, "wait 9", "show", Play.TypeTest, "wait 10", "show",
+            "wait 1.3", "show", EndFadedIn, "stroke 787,219", "wait 3.6", "show");
+        string[] shows = Play.Shows(log);
 
-        Assert.InRange(fadingIn, 0.4f, 0.6f);
-        Assert.Single(log.Split('\n'), l => l.Contains("Play theme"));
-        Assert.Contains("Loaded level 21-ImABraveKnight", log);
-        Assert.Equal(0, MusicPlayer.Instance.audio.volume);
+        Assert.Equal(new[] { "theme", "credits", "theme" }, log.Split('\n').Where(l => l.Contains("] Play ")).Select(l => l.Split(' ')[2]));
+        Assert.Contains("MusicPlayer plays theme volume 0.49", shows[0]);
+        Assert.StartsWith("21-ImABraveKnight", shows[1]);
+        Assert.Contains("MusicPlayer plays theme volume 0.70", shows[1]);
+        Assert.Contains("MusicPlayer plays theme volume 0.00", shows[2]);
+        Assert.StartsWith("22-End", shows[3]);
+        Assert.Contains("MusicPlayer plays credits volume 0.2", shows[3]);
+        Assert.StartsWith("1-Title", shows[4]);
+        Assert.Contains("MusicPlayer plays theme volume 0.2", shows[4]);
     }
 
     [Fact]
