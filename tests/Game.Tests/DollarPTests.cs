@@ -59,6 +59,7 @@ public class DollarPTests
         Assert.Equal(1, library.getSize());
         library.clear();
         Assert.Equal(0, library.getSize());
+        Assert.Equal("No match", library.recognize(DrawnT).getName());
 
         PointCloudLibrary demo = PointCloudLibrary.getDemoLibrary();
         int size = demo.getSize();

@@ -180,9 +180,10 @@ namespace Dollar.P
 		/// <returns>the gestural shape &amp; its matching performance score.</returns>
         public PointCloudMatchResult recognize(PointCloud inputGesture, bool testDirectionality)
         {
-            // After the ascending sort, index 0 is the lowest distance. An empty library makes
-            // this throw IndexOutOfRangeException.
-            return recognizeAll(inputGesture, testDirectionality)[0];
+            // After the ascending sort, index 0 is the lowest distance. An empty library gives no
+            // match, as originalRecognize does.
+            PointCloudMatchResult[] results = recognizeAll(inputGesture, testDirectionality);
+            return results.Length == 0 ? new PointCloudMatchResult("No match", 0.0) : results[0];
         }
 
         /// <summary>
