@@ -29,7 +29,8 @@ public class GestureTool : MonoBehaviour {
     private GREngine _grEngine;
 
     /// <summary>
-    /// True only after a gesture or variation is added, and false again once a save starts.
+    /// True only after a gesture or variation is added, and false again once a save starts,
+    /// until it fails.
     /// </summary>
     private bool _canSave = false;
 
@@ -206,6 +207,9 @@ public class GestureTool : MonoBehaviour {
         yield return www;
         
         if (!string.IsNullOrEmpty(www.error)) {
+            // Back to the menu with the save button, so the upload can be tried again.
+            _state = State.LetterMenu;
+            _canSave = true;
             DebugText(www.error);
         } else {
             _state = State.LetterMenu;

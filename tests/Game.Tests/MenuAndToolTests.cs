@@ -1,3 +1,4 @@
+using System;
 using JalmeTro;
 using Xunit;
 
@@ -71,5 +72,13 @@ public class MenuAndToolTests
 
         Assert.Contains("DebugMessage \"Connection refused", menu);
         Assert.DoesNotContain("Button \"A\"", menu);
+
+        Server server = new Server();
+        string failedSave = Play.Shows(Play.Run("0-GestureTool", "wait 0.1", "click A", DrawA, "click Add gesture",
+            (Action)server.Dispose, "click SAVE", "wait 0.1", "show"))[0];
+
+        Assert.Contains("DebugMessage \"Connection refused", failedSave);
+        Assert.Contains("Button \"SAVE\"", failedSave);
+        Assert.Contains("Button \"A\"", failedSave);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -16,13 +17,28 @@ static class Play
     public static readonly string[] TypeTest = { "wait 4.1", "key t", "key e", "key s", "key t" };
     public static readonly string[] DrawTest = new[] { "wait 4.1" }.Concat(T).Concat(E).Concat(S).Concat(T).ToArray();
 
-    /// <summary>Each script item is a command line, or an array of them.</summary>
+    /// <summary>Each script item is a command line, an array of them, or an Action run when the script reaches it.</summary>
     public static string Run(string args, params object[] script)
     {
         StringWriter output = new StringWriter();
-        string lines = string.Join("\n", script.SelectMany(s => s as string[] ?? new[] { (string)s }));
-        Player.Run(args.Split(' ', StringSplitOptions.RemoveEmptyEntries), new StringReader(lines), output);
+        Player.Run(args.Split(' ', StringSplitOptions.RemoveEmptyEntries), new Script(script.SelectMany(s => s as string[] ?? new[] { s })), output);
         return output.ToString();
+    }
+
+    private sealed class Script : TextReader
+    {
+        private readonly Queue<object> items;
+
+        public Script(IEnumerable<object> items)
+        {
+            this.items = new Queue<object>(items);
+        }
+
+        public override string ReadLine()
+        {
+            while (items.Count > 0 && items.Peek() is Action) ((Action)items.Dequeue())();
+            return items.Count > 0 ? (string)items.Dequeue() : null;
+        }
     }
 
     /// <summary>What each show command printed.</summary>
