@@ -37,7 +37,7 @@ public class MoreGamesButton : MonoBehaviour {
         // The button counts as shown only at full alpha; any fade below 1 ignores input.
         if (renderer.material.color.a < 1) return;
         
-        if (Input.touchCount == 1) {
+        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began) {
             var pos = Camera.main.ScreenToWorldPoint( Input.GetTouch(0).position );
             var v2 = new Vector2(pos.x,pos.y);
             

@@ -24,7 +24,7 @@ public class ShareFacebook : MonoBehaviour {
         // press.
         if (renderer.material.color.a < 1) return;
         
-        if (Input.touchCount == 1) {
+        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began) {
             var pos = Camera.main.ScreenToWorldPoint( Input.GetTouch(0).position );
             var v2 = new Vector2(pos.x,pos.y);
             

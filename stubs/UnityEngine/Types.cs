@@ -206,6 +206,7 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
+        Began,
         Ended
     }
 
