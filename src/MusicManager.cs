@@ -35,6 +35,11 @@ public class MusicManager : MonoBehaviour {
 				musicPlayer.audio.Play();
 				StartCoroutine (FadeIn());
 			}
+			else if (musicPlayer.audio.volume < finalVolume)
+			{
+				// The same track, its fade cut short when the last level ended: fade it in from here
+				StartCoroutine (FadeIn());
+			}
 		}
 	}
 	

@@ -84,6 +84,11 @@ public class SceneTests
         Assert.Contains("MusicPlayer plays credits volume 0.2", shows[3]);
         Assert.StartsWith("1-Title", shows[4]);
         Assert.Contains("MusicPlayer plays theme volume 0.2", shows[4]);
+
+        string skipped = Play.Shows(Play.Run("1-Title --debug", "wait 1", "key space", "wait 12", "show"))[0];
+
+        Assert.StartsWith("21-ImABraveKnight", skipped);
+        Assert.Contains("MusicPlayer plays theme volume 0.70", skipped);
     }
 
     [Fact]
