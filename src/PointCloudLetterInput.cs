@@ -53,7 +53,7 @@ public class PointCloudLetterInput : MonoBehaviour, ILetterInput
                 }
             }
 
-            PointCloud cloud = new PointCloud(name, points);
+            PointCloud cloud = new PointCloud(letter, points);
             // Only the first character of each key is used, so a later key with the same first
             // character replaces the earlier entry.
             _letterLibrary[letter[0]] = cloud;

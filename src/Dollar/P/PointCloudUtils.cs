@@ -127,6 +127,8 @@ namespace Dollar.P
         /// <returns>the resampled set of points.</returns>
         public static List<PointCloudPoint> resample(List<PointCloudPoint> points, int numPoints)
         {
+            // A copy takes the interpolated points, so the caller's list stays as it was.
+            points = new List<PointCloudPoint>(points);
             // Samples are spaced evenly along the drawn length. With a length of 310 and 32
             // points, they fall every 10 units.
             double intervalLength = PointCloudUtils.pathLength(points) / (numPoints - 1);
