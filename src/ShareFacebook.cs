@@ -15,8 +15,8 @@ public class ShareFacebook : MonoBehaviour {
     private void PressedButton() {
         // The URL is escaped so its own slashes and query characters stay inside the single u
         // parameter.
-        string uriTwitter = "https://www.facebook.com/sharer/sharer.php?u=" + WWW.EscapeURL(shareUrl);
-        Application.OpenURL(uriTwitter);
+        string uriFacebook = "https://www.facebook.com/sharer/sharer.php?u=" + WWW.EscapeURL(shareUrl);
+        Application.OpenURL(uriFacebook);
     }
     
     void Update () { 

@@ -216,12 +216,12 @@ namespace Dollar.P
                     PointCloudPoint pt0Candidate = currentCloud.getFirstPoint(); // pt index 0
                     PointCloudPoint pt0Gesture = inputGesture.getFirstPoint(); // pt index 0
                     PointCloudPoint pt1Candidate = currentCloud.getLastPoint(); // pt index N-1
-                    PointCloudPoint pt2Gesture = inputGesture.getLastPoint(); // pt index N-1
+                    PointCloudPoint pt1Gesture = inputGesture.getLastPoint(); // pt index N-1
 
                     // First points are compared with first points and last with last, so a gesture
                     // drawn in the reverse direction fails. Rejected clouds get +infinity and sort
                     // last.
-                    if (PointCloudUtils.distance(pt0Candidate, pt0Gesture) > CLOSE_ENOUGH || PointCloudUtils.distance(pt1Candidate, pt2Gesture) > CLOSE_ENOUGH)
+                    if (PointCloudUtils.distance(pt0Candidate, pt0Gesture) > CLOSE_ENOUGH || PointCloudUtils.distance(pt1Candidate, pt1Gesture) > CLOSE_ENOUGH)
                     {
                         scores[i] = new PointCloudMatchResult(currentCloud.getName(), Double.PositiveInfinity);
                         continue;
