@@ -83,8 +83,8 @@ public class GestureTool : MonoBehaviour {
                 for(char c = 'A'; c<='Z';c++) {
                     // Eight buttons per row at 100 px pitch; e.g. 'J' is index 9, row 1, column 1,
                     // at (110, 240).
-                    int index = (int)c - 'A';
-                    if (GUI.Button(new Rect(10 + ((int)(index%8))*100,140 + ((int)(index/8))*100,90,90),c.ToString())) {
+                    int index = c - 'A';
+                    if (GUI.Button(new Rect(10 + (index%8)*100,140 + (index/8)*100,90,90),c.ToString())) {
                         OnEnterTraining(c);
                         // The state has changed, so the remaining letter buttons are not drawn
                         // this pass.

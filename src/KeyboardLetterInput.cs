@@ -19,7 +19,6 @@ public class KeyboardLetterInput : MonoBehaviour, ILetterInput
     /// </summary>
     public bool TypedKey(char keyToType)
     {
-        bool result = Input.GetKeyDown(keyToType.ToString());
-        return result;
+        return Input.GetKeyDown(keyToType.ToString());
     }
 }

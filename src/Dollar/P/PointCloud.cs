@@ -182,7 +182,7 @@ namespace Dollar.P
             }
 
             double sum = 0.0;
-            double i2, weight, dist;
+            double weight, dist;
             int pt2Index, j;
             double minimumDistance;
             double index;
@@ -208,8 +208,7 @@ namespace Dollar.P
                 matched[pt2Index] = true;
                 // The k-th point matched (k = 0..n-1) gets weight 1 - k/n. With n = 32, the first
                 // weight is 1 and the last is 1/32, so early matches count most.
-                i2 = 1 - ((index - start + numPoints) % numPoints) / numPoints;
-                weight = i2;
+                weight = 1 - ((index - start + numPoints) % numPoints) / numPoints;
                 sum += weight * minimumDistance;
                 index = (index + 1) % numPoints;
             }
